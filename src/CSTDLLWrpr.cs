@@ -250,6 +250,13 @@ namespace VelleRex
             DataIn.sTubeMat = "";
             DataIn.sSeries = "";
             DataIn.sModel = "";
+            DataIn.sNC = "";
+            DataIn.sNC_ON = "";
+            DataIn.sShell = "";
+            DataIn.sTLength = "";
+            DataIn.sNRowsC = "";
+            DataIn.sBaffles = "";
+            DataIn.sDist = "";
 
             // Resizing to STInDataArraySize and then filling every slot with flUNDEF means any
             // index a Pass*In method leaves unset reaches the engine as undefined. Without this,

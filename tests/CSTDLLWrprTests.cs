@@ -195,17 +195,23 @@ public class CSTDLLWrprTests
     }
 
     [Fact]
-    public void SecondCalcEvapDoesNotKeepSlotsOfTheFirst()
+    public void LaterRatingsDoNotKeepInputsOfEarlierOnes()
     {
+        string sError = "";
+        long lngError = 0;
         CSTDLLWrpr wrapper = OpenFor(HeatExchangerType.Evaporator);
-        CEvapIn withOil = EvapInput();
-        withOil.OilMF = 0.5;
+        CEvapIn first = EvapInput();
+        first.OilMF = 0.5;
+        first.sNCircuits = "4";
 
-        Assert.Equal(0.5, CalcEvap(wrapper, withOil, out _).OilMF);
+        Assert.Equal(0.5, CalcEvap(wrapper, first, out _).OilMF);
         CEvapOut second = CalcEvap(wrapper, EvapInput(), out CEvapOutStr row);
-
         Assert.Equal(Undefined, second.OilMF);
         Assert.Equal("", row.strOilMF);
+
+        CalcEvap(wrapper, first, out _);
+        wrapper.SetApplicationType((int)HeatExchangerType.Condenser, ref sError, ref lngError);
+        Assert.Equal("", Assert.Single(wrapper.CalcCond(new CCondIn())).NC);
     }
 
     [Fact]
