@@ -172,7 +172,7 @@ namespace VelleRex
             DataIn.flCalcIn[59] = Convert.ToSingle(input.RangeTeDEW);
             // Index 60 holds the width of the allowed shell pressure-drop band rather than the
             // minimum itself, e.g. MaxDpShell 50 and MinDpShell 20 give 30.
-            DataIn.flCalcIn[60] = (float)Convert.ToSingle(input.MaxDpShell) - Convert.ToSingle(input.MinDpShell);
+            DataIn.flCalcIn[60] = Convert.ToSingle(input.MaxDpShell) - Convert.ToSingle(input.MinDpShell);
             DataIn.flCalcIn[62] = Convert.ToSingle(input.MaxShell);
             DataIn.flCalcIn[63] = Convert.ToSingle(input.MaxTLength);
             DataIn.flCalcIn[65] = Convert.ToSingle(input.FlagFDP);
@@ -229,12 +229,12 @@ namespace VelleRex
         {
             return new CRefTpOutW()
             {
-                sCfg = ((sTcsIDLL.CRefTpIn)(outDataW)).sCfg,
-                RefCode = ((sTcsIDLL.CRefTpIn)(outDataW)).RefCode,
-                TCbub = ((sTcsIDLL.CRefTpIn)(outDataW)).TCbub,
-                TCdew = ((sTcsIDLL.CRefTpIn)(outDataW)).TCdew,
-                SubC = ((sTcsIDLL.CRefTpIn)(outDataW)).SubC,
-                TeDew = ((sTcsIDLL.CRefTpIn)(outDataW)).TeDew,
+                sCfg = outDataW.sCfg,
+                RefCode = outDataW.RefCode,
+                TCbub = outDataW.TCbub,
+                TCdew = outDataW.TCdew,
+                SubC = outDataW.SubC,
+                TeDew = outDataW.TeDew,
                 TeStart = outDataW.TeStart,
                 TeMean = outDataW.TeMean,
                 TeBubble = outDataW.TeBubble,
