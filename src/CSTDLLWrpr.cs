@@ -225,20 +225,20 @@ namespace VelleRex
             };
 
         }
-        private CRefTpOutW PassCalcTMeanOutput(ref sTcsIDLL.CRefTpOut outDataW)
+        private CRefTpOutW PassCalcTMeanOutput(ref sTcsIDLL.CRefTpOut outData)
         {
             return new CRefTpOutW()
             {
-                sCfg = outDataW.sCfg,
-                RefCode = outDataW.RefCode,
-                TCbub = outDataW.TCbub,
-                TCdew = outDataW.TCdew,
-                SubC = outDataW.SubC,
-                TeDew = outDataW.TeDew,
-                TeStart = outDataW.TeStart,
-                TeMean = outDataW.TeMean,
-                TeBubble = outDataW.TeBubble,
-                TcMean = outDataW.TcMean,
+                sCfg = outData.sCfg,
+                RefCode = outData.RefCode,
+                TCbub = outData.TCbub,
+                TCdew = outData.TCdew,
+                SubC = outData.SubC,
+                TeDew = outData.TeDew,
+                TeStart = outData.TeStart,
+                TeMean = outData.TeMean,
+                TeBubble = outData.TeBubble,
+                TcMean = outData.TcMean,
             };
         }
 
