@@ -609,11 +609,9 @@ namespace VelleRex
         /// </summary>
         private CEvapOutStr InitEvapOutputString()
         {
-            CEvapOutStr outStr;
-
             string s = "-";
 
-            outStr = new CEvapOutStr()
+            return new CEvapOutStr()
             {
                 strConn_sTu_IN = s, strConn_sTu_OUT = s, strConn_sSh_IN = s, strConn_sSh_OUT = s, strASMEmodel = s, strDelTime = s, strCFG = s, strErrMsg = s, strFlags = s, strMargin = s, strNC = s, strNRowsC = s, strNC_ON = s, strDist = s, strPEDcategory = s, strResult = s, strBaffles = s, strAppType = s, strErrLevel = s, strErr = s, strBrineVol = s, strTubeLength = s, strRefReserve = s, strRefVol = s, strShellIDE = s,
                 strBrineFlowRate = s,
@@ -673,7 +671,6 @@ namespace VelleRex
                 strOilMF = s,
                 strOilDynVisc = s,
             };
-            return outStr;
         }
 
         /// <summary>
