@@ -468,8 +468,6 @@ namespace VelleRex
             int i;
 
             string sErrLevel = "";
-            int iErrLevel = -1;
-            string sErrMsg = "";
 
             if (DataOut != null && DataOut.Length != 0 && DataOut[0] != null)
             {
@@ -570,11 +568,9 @@ namespace VelleRex
                     }
                     else
                     {
-                        iErrLevel = DataOut[i].iErrLevel;
-                        sErrMsg = DataOut[i].sErrMsg;
                         auxData = InitEvapOutputString();
-                        auxData.strErrLevel = Convert.ToString(iErrLevel);
-                        auxData.strErrMsg = sErrMsg;
+                        auxData.strErrLevel = Convert.ToString(DataOut[i].iErrLevel);
+                        auxData.strErrMsg = DataOut[i].sErrMsg;
                     }
 
                     // Series, tube material and model are always filled, so even a failed
