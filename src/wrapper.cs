@@ -23,51 +23,51 @@ namespace VelleRex
         /// the caller never sets stays distinguishable from a real zero such as 0 °C or zero
         /// superheat.
         /// </summary>
-        public double RefCode = -1.0000000409184788e+35;
-        public double BrineCode = -1.0000000409184788e+35;
-        public double BrineConc = -1.0000000409184788e+35;
-        public double BrineSpecHeat = -1.0000000409184788e+35; // [J/kg-K]
-        public double BrineTherCond = -1.0000000409184788e+35; // [W/m-K]
+        public double RefCode = -1E+35F;
+        public double BrineCode = -1E+35F;
+        public double BrineConc = -1E+35F;
+        public double BrineSpecHeat = -1E+35F; // [J/kg-K]
+        public double BrineTherCond = -1E+35F; // [W/m-K]
 
-        public double BrineDens = -1.0000000409184788e+35;     // [kg/m^3]
-        public double BrineDynVisc = -1.0000000409184788e+35;  // [Pa s]
-        public double BrineFreezP = -1.0000000409184788e+35;
-        public double NomCapacity = -1.0000000409184788e+35;
-        public double BrineFlowRate = -1.0000000409184788e+35;
+        public double BrineDens = -1E+35F;     // [kg/m^3]
+        public double BrineDynVisc = -1E+35F;  // [Pa s]
+        public double BrineFreezP = -1E+35F;
+        public double NomCapacity = -1E+35F;
+        public double BrineFlowRate = -1E+35F;
 
-        public double RefMassFlowRate = -1.0000000409184788e+35;
-        public double BrineInTemp = -1.0000000409184788e+35;
-        public double BrineOutTemp = -1.0000000409184788e+35;
-        public double FoulingFactorShell = -1.0000000409184788e+35;
-        public double MaxDpShell = -1.0000000409184788e+35;
+        public double RefMassFlowRate = -1E+35F;
+        public double BrineInTemp = -1E+35F;
+        public double BrineOutTemp = -1E+35F;
+        public double FoulingFactorShell = -1E+35F;
+        public double MaxDpShell = -1E+35F;
 
-        public double MinDpShell = -1.0000000409184788e+35;
-        public double TCbub = -1.0000000409184788e+35;
-        public double TCdew = -1.0000000409184788e+35;
-        public double SubC = -1.0000000409184788e+35;
-        public double TeDew = -1.0000000409184788e+35;
+        public double MinDpShell = -1E+35F;
+        public double TCbub = -1E+35F;
+        public double TCdew = -1E+35F;
+        public double SubC = -1E+35F;
+        public double TeDew = -1E+35F;
 
-        public double Superheat = -1.0000000409184788e+35;
-        public double MaxDpRef = -1.0000000409184788e+35;
-        public double FoulingFactorTube = -1.0000000409184788e+35;
-        public double OilMF = -1.0000000409184788e+35;
-        public double OilDynVisc = -1.0000000409184788e+35;
+        public double Superheat = -1E+35F;
+        public double MaxDpRef = -1E+35F;
+        public double FoulingFactorTube = -1E+35F;
+        public double OilMF = -1E+35F;
+        public double OilDynVisc = -1E+35F;
 
         /// <summary>
         /// Flag fields are passed as doubles like the physical quantities, so a flag is written as
         /// 0.0 or 1.0.
         /// </summary>
-        public double NPRef = -1.0000000409184788e+35;
-        public double FlagRTDew = -1.0000000409184788e+35;
-        public double NCircuits = -1.0000000409184788e+35;
-        public double NCircuitsON = -1.0000000409184788e+35;
-        public double FlagPhysProp = -1.0000000409184788e+35;
+        public double NPRef = -1E+35F;
+        public double FlagRTDew = -1E+35F;
+        public double NCircuits = -1E+35F;
+        public double NCircuitsON = -1E+35F;
+        public double FlagPhysProp = -1E+35F;
 
-        public double MinMargin = -1.0000000409184788e+35;
-        public double MaxMargin = -1.0000000409184788e+35;
-        public double RangeTeDEW = -1.0000000409184788e+35;
-        public double RangeDpShell = -1.0000000409184788e+35;
-        public double FlagFDP = -1.0000000409184788e+35;
+        public double MinMargin = -1E+35F;
+        public double MaxMargin = -1E+35F;
+        public double RangeTeDEW = -1E+35F;
+        public double RangeDpShell = -1E+35F;
+        public double FlagFDP = -1E+35F;
 
         /// <summary>
         /// The string and int fields have no initial value, so any the caller skips stay null or 0
